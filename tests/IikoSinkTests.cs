@@ -14,6 +14,7 @@ namespace Plugin.Tests
             var log = new RecordingLog();
             PluginContext.Log = log;
             var error = new Exception("e");
+            var fatal = new Exception("x");
 
             using (var logger = new LoggerConfiguration().WriteTo.IikoSink().CreateLogger())
             {
@@ -21,6 +22,8 @@ namespace Plugin.Tests
                 logger.Error("plain");
                 logger.Information("info");
                 logger.Warning("warn");
+                logger.Fatal(fatal, "boom");
+                logger.Fatal("doom");
             }
 
             Assert.Equal(new[]
@@ -29,6 +32,8 @@ namespace Plugin.Tests
                 ("ERROR plain", null),
                 ("INFO info", null),
                 ("WARN warn", null),
+                ("ERROR boom", fatal),
+                ("ERROR doom", null),
             }, log.Lines);
         }
     }

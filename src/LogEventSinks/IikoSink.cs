@@ -6,8 +6,8 @@ using Serilog.Events;
 namespace Plugin.LogEventSinks
 {
     /// <summary>
-    /// Maps Serilog levels to the terminal log: Error keeps its exception, Information goes to
-    /// Info, and every other level, including Verbose, Debug and Fatal, goes to Warn.
+    /// Maps Serilog levels to the terminal log: Error and Fatal go to Error with their exception,
+    /// Information goes to Info, and every other level, including Verbose and Debug, goes to Warn.
     /// </summary>
     public class IikoSink : ILogEventSink
     {
@@ -27,9 +27,11 @@ namespace Plugin.LogEventSinks
                 // This guarded case must stay above the plain Error case, or errors would lose
                 // their exception.
                 case LogEventLevel.Error when logEvent.Exception != null:
+                case LogEventLevel.Fatal when logEvent.Exception != null:
                     PluginContext.Log.Error(renderMessage, logEvent.Exception);
                     break;
                 case LogEventLevel.Error:
+                case LogEventLevel.Fatal:
                     PluginContext.Log.Error(renderMessage);
                     break;
                 default:
