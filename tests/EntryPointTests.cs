@@ -32,6 +32,24 @@ namespace Plugin.Tests
         }
 
         [Fact]
+        public void ErrorsReachSentryWithTheTerminalAndRestaurantTags()
+        {
+            SentryEvent sent = null;
+            var failure = new InvalidOperationException("failed");
+
+            using (new EntryPoint())
+            {
+                SentrySdk.ConfigureScope(scope => scope.AddEventProcessor(item => sent = item));
+                Serilog.Log.Error(failure, "Order {Number} failed", 12);
+            }
+
+            Assert.Equal(("Order 12 failed", SentryLevel.Error, failure), (sent.Message.Message, sent.Level, sent.Exception));
+            Assert.Equal("Bar 1", sent.Tags["TerminalName"]);
+            Assert.Equal("Cafe Nord", sent.Tags["RestaurantName"]);
+            Assert.Equal("042", sent.Tags["DepartmentCode"]);
+        }
+
+        [Fact]
         public void StopLogsTheSailPlayStopAndThenPluginStopped()
         {
             var plugin = new EntryPoint();
