@@ -38,7 +38,7 @@ namespace Plugin
                 // because everything after this logs through the static Serilog logger.
                 InitializeComponents();
                 ViewSession.Initialize();
-                global::Plugin.SailPlay.Plugin.Run(subscriptions, ProjectName, ReleaseType, ReleaseVersion);
+                SailPlay.Plugin.Run(subscriptions, ProjectName, ReleaseType, ReleaseVersion);
                 Log.Warning("Start project:{ProjectName}, version:{ReleaseVersion}, env:{ReleaseType}", ProjectName, ReleaseVersion, ReleaseType);
             }
             catch (Exception ex)
@@ -58,7 +58,7 @@ namespace Plugin
             InitializeLogger();
 
             // инициализируем контекст плагина
-            global::Plugin.SailPlay.PluginContext.Initialize();
+            SailPlay.PluginContext.Initialize();
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Plugin
             // run.
             try
             {
-                global::Plugin.SailPlay.Plugin.Stop();
+                SailPlay.Plugin.Stop();
             }
 
             catch (InvalidComObjectException)
