@@ -81,7 +81,7 @@ namespace Plugin
                     item.Environment = ReleaseType;
                     item.Release = ReleaseVersion;
                     // Information and above are kept as breadcrumbs, but only Warning and above
-                    // become Sentry events, so the start message at line 42 is logged as a warning
+                    // become Sentry events, so the constructor's start message is logged as a warning
                     // in order to be reported.
                     item.MinimumBreadcrumbLevel = LogEventLevel.Information;
                     item.MinimumEventLevel = LogEventLevel.Warning;
@@ -109,7 +109,7 @@ namespace Plugin
             item.DefaultTags.Add("DepartmentCode", restaurant.DepartmentCode);
         }
 
-        #region Реализация IDispobable
+        #region Реализация IDisposable
 
         public void Dispose()
         {
